@@ -3,7 +3,7 @@ using UnityEngine;
 public class GameData : MonoBehaviour
 {
     /// <summary>
-    /// Read once, on first access. A missing key counts as 1.
+    /// Read on each access, so a finished tutorial counts at once. A missing key counts as 0.
     /// </summary>
-    public static int tutorialCompleted = PlayerPrefs.GetInt("TutorialCompleted", 1);
+    public static int tutorialCompleted => PlayerPrefs.GetInt("TutorialCompleted", 0);
 }
