@@ -53,7 +53,7 @@ public static class Host
                 Frames(1);
                 break;
             case "show":
-                output.Write(Show(words[1]));
+                output.Write(Show(string.Join(" ", words.Skip(1))));
                 break;
             case null:
                 break;

@@ -52,8 +52,8 @@ public static class Scenes
         MovingBG parallax = background.AddComponent<MovingBG>();
         (parallax.cam, parallax.parallaxEffect) = (cam, 0.5f);
 
-        // Along the way to the right: door, water, bat, teleporters, spinner, killer, pike, bounce pad
-        // and the finish; to the left: the barrier, then TheWeirdo's pen.
+        // Along the way to the right: door, water, bat, teleporters, spinner, killer (jumped from x 45),
+        // pike, bounce pad and the finish; to the left: the barrier, then TheWeirdo's pen.
         GameObject door = Make("AutomaticDoor", 6, 0);
         door.AddComponent<Animator>();
         Box(Make("Door", 6, 2, door), 0.5f, 4);
@@ -70,7 +70,7 @@ public static class Scenes
         Box(spinner, 1, 1);
         spinner.AddComponent<Rigidbody2D>().gravityScale = 0;
         spinner.AddComponent<Spin>();
-        Box(Make("Killer", 46, 0.5f, null, "Killer"), 1, 1);
+        Box(Make("Killer", 50, 0.5f, null, "Killer"), 1, 1);
         GameObject pike = Make("Pike", 56, 6);
         pike.AddComponent<PolygonCollider2D>();
         pike.AddComponent<Rigidbody2D>().gravityScale = 0;

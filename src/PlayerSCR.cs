@@ -358,7 +358,7 @@ public class PlayerSCR : MonoBehaviour
         }
         if (collision.gameObject.tag == "FinishTag")
         {
-            UIState = "NO UI SHOWN";
+            UIState = "UI NOT SHOWN";
 
         }
     }

@@ -399,7 +399,7 @@ public class TutorialPlayerSCR : MonoBehaviour
 
         if (collision.gameObject.tag == "FinishTag")
         {
-            UIState = "NO UI SHOWN";
+            UIState = "UI NOT SHOWN";
         }
     }
 
