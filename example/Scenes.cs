@@ -143,13 +143,13 @@ public static class Scenes
             outroLine = "Now off to Level 1!"
         });
         Water(15);
-        Box(Make("Killer", 24, 0.5f, null, "Killer"), 1, 1);
         Transform[] music = { Music("BGMusic", "Overworld"), Music("UnderworldMusic", "Underworld") };
-        Box(Make("Underworld", 33, -20.5f, null, "Untagged", "Collider"), 20, 1);
-        UndertakerTutorial down = Teleporter("Down", 30, 1, 30, -19.5f).AddComponent<UndertakerTutorial>();
+        Box(Make("Underworld", 25, -20.5f, null, "Untagged", "Collider"), 20, 1);
+        UndertakerTutorial down = Teleporter("Down", 22, 1, 22, -19.5f).AddComponent<UndertakerTutorial>();
         (down.BGMusic, down.underworldMusic, down.isGoingUnderworld) = (music[0], music[1], true);
-        UndertakerTutorial up = Teleporter("Up", 36, -19, 33, 0.5f).AddComponent<UndertakerTutorial>();
+        UndertakerTutorial up = Teleporter("Up", 28, -19, 25, 0.5f).AddComponent<UndertakerTutorial>();
         (up.BGMusic, up.underworldMusic) = (music[0], music[1]);
+        Box(Make("Killer", 32, 0.5f, null, "Killer"), 1, 1);
         Box(Make("FinishTag", 44, 10, null, "FinishTag"), 2, 40, true);
     }
 

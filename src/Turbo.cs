@@ -36,6 +36,7 @@ public class Turbo : MonoBehaviour
     {
         yield return new WaitForSeconds(5);
         player.UIState = "Turbo";
+        turboText.SetActive(true);
         StartCoroutine("Introduction");
     }
 

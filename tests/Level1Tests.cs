@@ -162,7 +162,9 @@ public class Level1Tests
         Game.Type("hold Escape 1");
         Assert.False(Game.Find("PauseScreen").activeSelf);
         Assert.Equal(1, Time.timeScale);
-        Game.Type("hold Escape 1", "click OnReturnClicked");
+        Game.Type("wait 1", "hold Escape 1");
+        Assert.Equal("Pause", player.UIState);
+        Game.Type("click OnReturnClicked");
         Assert.Equal("UI NOT SHOWN", player.UIState);
         Assert.Equal(1, Time.timeScale);
         Game.Type("hold Escape 1");
