@@ -91,13 +91,13 @@ public static class Scenes
         barrier.AddComponent<Barrier>();
         Box(Make("PenWallRight", -10, 5, null, "Untagged", "Collider"), 1, 10);
         Box(Make("PenWallLeft", -34, 3, null, "Untagged", "Collider"), 1, 6);
-        GameObject weirdo = Make("TheWeirdo", -26, 0.5f, null, "Killer");
-        Box(weirdo, 1, 1);
+        GameObject weirdo = Make("TheWeirdo", -26, 1, null, "Killer");
+        Box(weirdo, 1, 2);
         weirdo.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
         weirdo.AddComponent<SpriteRenderer>();
         weirdo.AddComponent<TheWeirdo>().jumpForce = 7;
-        Make("Orientation", -26, 0.5f, weirdo);
-        Box(Bat("WatchfulPen", -24, 3, player), 2, 5, true);
+        Make("Orientation", -26, 1, weirdo);
+        Box(Bat("WatchfulPen", -28, 3, player), 2, 5, true);
 
         // Out of the player's way.
         Make("TheWALL", 0, 100).AddComponent<TheWALL>();

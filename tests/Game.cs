@@ -12,9 +12,13 @@ public static class Game
 {
     public static StringWriter Output { get; private set; }
 
+    /// <summary>What the scripts print, and the log.</summary>
+    public static StringWriter Log { get; private set; }
+
     public static void Start(string scene, Action settings = null)
     {
-        Console.SetError(TextWriter.Null);
+        Log = new StringWriter();
+        Console.SetError(Log);
         Engine.Reset();
         settings?.Invoke();
         Output = new StringWriter();
