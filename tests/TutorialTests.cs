@@ -81,7 +81,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void WaterCountsAsGroundAndTheKillerOpensTheRespawnScreen()
+    public void WaterCountsAsGroundAndDrowningOpensTheRespawnScreen()
     {
         TutorialPlayerSCR player = StageOne();
         Game.Type("hold E 1", "hold RightArrow 76", "wait 1");
@@ -135,7 +135,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void TheUndertakerTeleportsAndSwitchesTheMusicAndAScreenMutesBoth()
+    public void TheUndertakerTeleportsAndSwitchesTheMusicAndTheKillersScreenMutesBoth()
     {
         StageOne();
         AudioSource overworld = Game.Find("BGMusic").GetComponent<AudioSource>();
