@@ -5,6 +5,7 @@ using UnityEngine;
 public class Laser : MonoBehaviour
 {
     public float speed = 5f;
+    private bool isCycling;
 
     /// <summary>
     /// Waits speed seconds, turns on the parent's third child, then turns it off again 7 s later.
@@ -15,6 +16,7 @@ public class Laser : MonoBehaviour
         StartCoroutine("ShootLaser");
         yield return new WaitForSeconds(7f);
         transform.parent.GetChild(2).gameObject.SetActive(false);
+        isCycling = false;
         StopCoroutine("EveryXSeconds");
     }
 
@@ -35,6 +37,11 @@ public class Laser : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        StartCoroutine("EveryXSeconds");
+        // One cycle at a time: the next starts once EveryXSeconds has turned the beam off.
+        if (!isCycling)
+        {
+            isCycling = true;
+            StartCoroutine("EveryXSeconds");
+        }
     }
 }

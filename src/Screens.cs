@@ -64,8 +64,12 @@ public class Screens : MonoBehaviour
 
         if (player.UIState == "Finish")
         {
-            finishScreen.SetActive(true);
-            StartCoroutine("SuspensefulWait");
+            // Started as the finish screen shows, not again each frame while it stays up.
+            if (!finishScreen.activeSelf)
+            {
+                finishScreen.SetActive(true);
+                StartCoroutine("SuspensefulWait");
+            }
         }
 
         if (player.UIState == "Pause")

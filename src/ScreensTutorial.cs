@@ -78,10 +78,12 @@ public class ScreensTutorial : MonoBehaviour
         {
             if (player.UIState == "Finish")
             {
-                finishScreen.SetActive(true);
-                // Started again every unpaused frame while UIState is Finish, so several copies
-                // run at once.
-                StartCoroutine("SuspensefulWait");
+                // Started as the finish screen shows, not again each frame while it stays up.
+                if (!finishScreen.activeSelf)
+                {
+                    finishScreen.SetActive(true);
+                    StartCoroutine("SuspensefulWait");
+                }
             }
             if (player.UIState == "Respawn")
             {

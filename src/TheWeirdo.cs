@@ -104,7 +104,8 @@ public class TheWeirdo : MonoBehaviour
     {
         DetectObstacle();
         // Runs every physics step, so obstacle checks and velocity updates track the fixed
-        // timestep.
+        // timestep; the previous WalkAroundAI is stopped so that only one runs.
+        StopCoroutine("WalkAroundAI");
         StartCoroutine("WalkAroundAI");
     }
 

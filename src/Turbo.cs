@@ -152,11 +152,12 @@ public class Turbo : MonoBehaviour
         }
         if (canMoveOn)
         {
+            canMoveOn = false;
             yield return new WaitForSeconds(1);
             turboText.transform.GetComponentInChildren<TextMeshProUGUI>().text = null;
             StartCoroutine("ClosingLine");
         }
-        if(canHideUI)
+        else if(canHideUI)
         {
             yield return new WaitForSeconds(1.5f);
 

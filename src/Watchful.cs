@@ -12,6 +12,7 @@ public class Watchful : MonoBehaviour
     public Transform Player;
     bool playerSensed;
     bool playerHit;
+    bool isJittering;
     float detectDistance = 5f;
     public float speed = 3;
     public float slowSpeed = 1;
@@ -58,9 +59,11 @@ public class Watchful : MonoBehaviour
         // player is; at 4 units, speed 3 and a 0.02 s step it moves 0.24 units.
         rb.MovePosition(new Vector2(transform.position.x, transform.position.y) + playerDist * Time.deltaTime * speed );
         }
-        // Started every physics step while sensed, so many BatMovement instances overlap and their
-        // random forces stack.
-        StartCoroutine("BatMovement");
+        // One random push every half second; after a hit, BatRetreat still starts at once.
+        if (!isJittering || playerHit)
+        {
+            StartCoroutine("BatMovement");
+        }
     }
     IEnumerator BatMovement()
     {
@@ -70,6 +73,7 @@ public class Watchful : MonoBehaviour
         }
         else
         {
+            isJittering = true;
             // The int overload excludes the upper bound, so rand is 1 to 4 and exactly one
             // direction is pushed.
             float rand = Random.Range(1, 5);
@@ -90,6 +94,7 @@ public class Watchful : MonoBehaviour
             rb.AddForce(Vector2.right * 10);
         }
         yield return new WaitForSeconds(0.5f);
+        isJittering = false;
         StopCoroutine("BatMovement");
         }
         

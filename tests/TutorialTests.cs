@@ -41,7 +41,11 @@ public class TutorialTests
         Game.Type("hold E 1", "wait 60");
         Assert.Equal(2, player.tutorialStage);
         Assert.Equal("Water drowns you and Killers kill you.", Text);
-        Game.Type("wait 200");
+        Game.Type("wait 120");
+        // The outro is typed out whole and stays up 1.5 s before Level1 loads.
+        Assert.Equal("Now off to Level 1!", Text);
+        Assert.Equal("Tutorial", Engine.sceneName);
+        Game.Type("wait 80");
         Assert.Equal("Level1", Engine.sceneName);
         Assert.Equal(1, PlayerPrefs.GetInt("TutorialCompleted"));
         Assert.Equal(1, GameData.tutorialCompleted);
@@ -132,6 +136,9 @@ public class TutorialTests
         Assert.Equal("UI NOT SHOWN", player.UIState);
         Assert.Equal(1, Time.timeScale);
         Assert.False(Game.Find("FinishScreen").activeSelf);
+        // The finish screen's wait ran once, so nothing holds the player after the respawn.
+        Game.Type("hold RightArrow 20");
+        Assert.True(Position.x > 1);
     }
 
     [Fact]
