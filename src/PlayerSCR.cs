@@ -203,13 +203,13 @@ public class PlayerSCR : MonoBehaviour
     {
         //Create 3 rays with each the same length
 
-        LayerMask playerMask = LayerMask.GetMask("Collider");
+        LayerMask colliderLayerMask = LayerMask.GetMask("Collider");
         
         // All three rays use the first child's down direction; any hit within 0.1 units on the
         // Collider layer counts as grounded.
-        RaycastHit2D ray1 = Physics2D.Raycast(transform.GetChild(0).position, -transform.GetChild(0).up, 0.1f, playerMask);
-        RaycastHit2D ray2 = Physics2D.Raycast(transform.GetChild(1).position, -transform.GetChild(0).up, 0.1f, playerMask);
-        RaycastHit2D ray3 = Physics2D.Raycast(transform.GetChild(2).position, -transform.GetChild(0).up, 0.1f, playerMask);
+        RaycastHit2D ray1 = Physics2D.Raycast(transform.GetChild(0).position, -transform.GetChild(0).up, 0.1f, colliderLayerMask);
+        RaycastHit2D ray2 = Physics2D.Raycast(transform.GetChild(1).position, -transform.GetChild(0).up, 0.1f, colliderLayerMask);
+        RaycastHit2D ray3 = Physics2D.Raycast(transform.GetChild(2).position, -transform.GetChild(0).up, 0.1f, colliderLayerMask);
 
         if(ray1.collider != null || ray2.collider != null || ray3.collider != null)
         {
