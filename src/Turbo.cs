@@ -139,11 +139,9 @@ public class Turbo : MonoBehaviour
     /// </summary>
     IEnumerator TypeWriterEffect(string line, float speed)
     {
-        string theLetters = line;
-
-        for (int i = 0; i < theLetters.Length; i++)
+        for (int i = 0; i < line.Length; i++)
         {
-            char theLetter = theLetters[i];
+            char theLetter = line[i];
 
             yield return new WaitForSeconds(speed);
 
